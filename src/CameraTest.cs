@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class CameraTest : MonoBehaviour{
+	public enum RotationAxes { MouseXAndY = 0, MouseX = 1, MouseY = 2 }
+	public RotationAxes axes = RotationAxes.MouseXAndY;
+	public float sensitivityX = 15F;
+	public float sensitivityY = 15F;
+
+	public float minimumX = -360F;
+	public float maximumX = 360F;
+
+	public float minimumY = -60F;
+	public float maximumY = 60F;
+
+	float rotationY = 0F;
+	bool rotateOn; 
+
+	void Start (){
+		
+	}
+
+	void Update (){
+
+		transform.Translate(new Vector3(Input.GetAxis("Horizontal") * Time.deltaTime * 200.0f, 0,
+			Input.GetAxis("Vertical") * Time.deltaTime * 200.0f),Space.Self);
+
+		if (Input.GetMouseButtonUp (0)) {
+			rotateOn = !rotateOn;
+		}
+
+		if (rotateOn) {
+			if (axes == RotationAxes.MouseXAndY) {
+				
+				float rotationX = transform.localEulerAngles.y + Input.GetAxis ("Mouse X") * sensitivityX;
+				
+				rotationY += Input.GetAxis ("Mouse Y") * sensitivityY;
+				rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
+				
+				transform.localEulerAngles = new Vector3 (-rotationY, rotationX, 0);
+				
+			} else if (axes == RotationAxes.MouseX) {
+				
+				transform.Rotate (0, Input.GetAxis ("Mouse X") * sensitivityX, 0);
+				
+			} else {
+				rotationY += Input.GetAxis ("Mouse Y") * sensitivityY;
+				rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
+				
+				transform.localEulerAngles = new Vector3 (-rotationY, transform.localEulerAngles.y, 0);
+			}
+		}
+	}
+}
