@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PublishSettingsController : MonoBehaviour {
+
+	public static PublishingPlatform publishingPlatform;
+
+	public PublishingPlatform platform;
+
+	void Awake () {
+
+		publishingPlatform = platform;
+
+	}
+}
