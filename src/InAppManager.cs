@@ -39,12 +39,14 @@ public class InAppManager : MonoBehaviour {
 		DontDestroyOnLoad(this.gameObject);
 		
 		TGMediation.onRewardedFinish+= onRewardedFinish;
+		Unibiller.onPurchaseCompleted += finished;
 
 	}
 
 	void Start(){
 		
 		DontDestroyOnLoad(this.gameObject);
+		OwnProducts();
 	}
 
 
