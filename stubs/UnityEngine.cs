@@ -48,8 +48,9 @@ namespace UnityEngine {
 			Input.mouseUp = false;
 		}
 
-		static List<MonoBehaviour> Live (bool started) => scene.Where (g => g.activeInHierarchy).SelectMany (g => g.components)
-			.OfType<MonoBehaviour> ().Where (b => b.enabled && b.started == started).ToList ();
+		internal static IEnumerable<Component> ActiveComponents () => scene.Where (g => g.activeInHierarchy).SelectMany (g => g.components);
+
+		static List<MonoBehaviour> Live (bool started) => ActiveComponents ().OfType<MonoBehaviour> ().Where (b => b.enabled && b.started == started).ToList ();
 
 		// Unity's messages are methods found by name, private ones too; an exception is logged and play goes on.
 		internal static void Send (MonoBehaviour b, string message, params object[] args) {
@@ -90,7 +91,7 @@ namespace UnityEngine {
 		}
 
 		public static T FindObjectOfType<T> () where T : Object {
-			return Engine.scene.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<T> ().FirstOrDefault ();
+			return Engine.ActiveComponents ().OfType<T> ().FirstOrDefault ();
 		}
 
 		public override string ToString () => name;
