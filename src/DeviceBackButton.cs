@@ -8,7 +8,7 @@ public class DeviceBackButton : MonoBehaviour {
 	public GameObject CloseGameScreen;
 	public GameObject ErrorDialogPanel;
 
-	private void performAcition() {
+	private void performAction() {
 	
 		if (!CloseGameScreen.activeSelf && !OffersScreen.activeSelf && !FuelScreen.activeSelf && !ErrorDialogPanel.activeSelf) {
 			CloseGameScreen.SetActive (true);
@@ -32,7 +32,7 @@ public class DeviceBackButton : MonoBehaviour {
 	void  Update (){
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			performAcition();
+			performAction();
 		}
        
 	}

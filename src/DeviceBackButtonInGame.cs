@@ -13,7 +13,7 @@ public class DeviceBackButtonInGame : MonoBehaviour {
 		hudInfo = FindObjectOfType<HUDInfoMinimap> ();
 	}
 
-	private void performAcition()
+	private void performAction()
     {
 	        if(panelDescription.activeSelf){
 				if (missionController == null) {
@@ -35,7 +35,7 @@ public class DeviceBackButtonInGame : MonoBehaviour {
 	void  Update (){
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			performAcition();
+			performAction();
 		}
        
 	}
