@@ -7,7 +7,7 @@ public class DebugSceneScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		GameObject prefab = Instantiate (prefabToInstall) as GameObject;
+		GameObject prefab = Instantiate (prefabToInstall);
 
 		prefab.GetComponent<TGAircraftCreator>().install();
 		prefab.transform.position = new Vector3 (0,0,0);

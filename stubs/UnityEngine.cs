@@ -79,15 +79,15 @@ namespace UnityEngine {
 		}
 
 		// A copy with its children and components; its references to parts of the original point at the copy's parts.
-		public static Object Instantiate (Object original) {
+		public static T Instantiate<T> (T original) where T : Object {
 			var map = new Dictionary<Object, Object> ();
-			GameObject copy = ((GameObject)original).Copy (map);
+			GameObject copy = (original as GameObject).Copy (map);
 			foreach (MonoBehaviour c in map.Values.OfType<MonoBehaviour> ())
 				for (Type t = c.GetType (); t != typeof (MonoBehaviour); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (f.GetValue (c) is Object o && map.TryGetValue (o, out Object part)) f.SetValue (c, part);
 			copy.Wake ();
-			return copy;
+			return (T)(Object)copy;
 		}
 
 		public static T FindObjectOfType<T> () where T : Object {
