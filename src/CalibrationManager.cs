@@ -25,9 +25,7 @@ public class CalibrationManager : MonoBehaviour {
 
     /* Converts the accelerometer readings into the calibrated space */
     public static Vector3 FixedAcceleration() {
-        Vector3 fixedAccel = calibrationMatrix.MultiplyVector(accel);
-
-        return fixedAccel;
+        return calibrationMatrix.MultiplyVector(accel);
     }
 
 

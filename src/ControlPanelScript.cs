@@ -95,7 +95,7 @@ public class ControlPanelScript : MonoBehaviour {
         Time.timeScale = 1f;
         iTween.MoveTo(ControlBG, iTween.Hash("x", -20f, "time", 0.3f, "easeType", iTween.EaseType.spring));
         yield return new WaitForSeconds(0.3f);
-        numberMode.text = ((Modes + 1)).ToString();
+        numberMode.text = (Modes + 1).ToString();
 
         iTween.MoveTo(ControlBG, iTween.Hash("x", 0f, "time", 0.3f, "easeType", iTween.EaseType.spring));
         yield return new WaitForSeconds(0.3f);
@@ -117,7 +117,7 @@ public class ControlPanelScript : MonoBehaviour {
         Time.timeScale = 1f;
         iTween.MoveTo(ControlBG, iTween.Hash("x", 20f, "time", 0.3f, "easeType", iTween.EaseType.spring));
         yield return new WaitForSeconds(0.3f);
-       numberMode.text = ((Modes + 1)).ToString();
+       numberMode.text = (Modes + 1).ToString();
 
         iTween.MoveTo(ControlBG, iTween.Hash("x", 0f, "time", 0.3f, "easeType", iTween.EaseType.spring));
         yield return new WaitForSeconds(0.3f);
